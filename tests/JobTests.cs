@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 using System.Windows.Controls;
 using System.Windows.Media;
-using GridPerformance;
 using Xunit;
 
 namespace GridPerformance.Tests
