@@ -13,10 +13,10 @@ namespace GridPerformance
         double speedX = 2.0d;
         double speedY = 2.0d;
         /// <summary>
-        /// Instances created within the same clock tick share a seed, so such balls can get
-        /// identical speeds.
+        /// Seeded from a new Guid, not the clock, so balls created within the same clock tick
+        /// still get their own speeds.
         /// </summary>
-        Random ran = new Random();
+        Random ran = new Random(Guid.NewGuid().GetHashCode());
 
         public Ball()
         {
