@@ -30,8 +30,8 @@ namespace GridPerformance
             // so Width and Height must be set or the casts fail on NaN.
             for (int i = 0; i < 150; i++)
             {
-                double x = double.Parse(random.Next(0, (int)this.Width).ToString());
-                double y = double.Parse(random.Next(0, (int)this.Height).ToString());
+                double x = random.Next(0, (int)this.Width);
+                double y = random.Next(0, (int)this.Height);
                 LayoutRoot.Children.Add(new Ball() { Position = new Point(x, y) });
             }
         }
