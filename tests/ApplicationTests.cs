@@ -8,7 +8,7 @@ using Xunit;
 namespace GridPerformance.Tests
 {
     // One class, since CompositionTarget.Rendering and the console are shared.
-    public class JobTests
+    public class ApplicationTests
     {
         private static Ball[] Balls(App app)
         {
